@@ -20,6 +20,10 @@ namespace ElneRix.Utils
             {
                 if (!string.IsNullOrEmpty(temp.Value))
                 {
+                    if (prestr.Length > 0)
+                    {
+                        prestr.Append("&");
+                    }
                     prestr.Append(temp.Key + "=" + temp.Value);
                 }
             }

@@ -1,0 +1,15 @@
+-- 接口参数表：VAL1/VAL2 token与时间，VAL5 token，VAL6 过期时间，VAL7 ent_id
+CREATE TABLE POS_INTERFACE (
+    ID INTEGER PRIMARY KEY,
+    NAME TEXT,
+    APPKEY TEXT,
+    APPSECRET TEXT,
+    URL TEXT,
+    VAL1 TEXT,
+    VAL2 TEXT,
+    VAL3 TEXT,
+    VAL4 TEXT,
+    VAL5 TEXT,
+    VAL6 TEXT,
+    VAL7 TEXT
+);
