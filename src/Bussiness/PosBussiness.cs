@@ -273,7 +273,7 @@ namespace ElneRix.Bussiness
         public static string RSAEncrypt(string strPublicKeyPath, string strText)
         {
             string xmlPublicKey = System.IO.File.ReadAllText(strPublicKeyPath);
-            xmlPublicKey = "<RSAKeyValue><Modulus>" + xmlPublicKey.Replace("\\r\\n", "") + "</Modulus><Exponent>STORE-EXAMPLE</Exponent></RSAKeyValue>";
+            xmlPublicKey = "<RSAKeyValue><Modulus>" + xmlPublicKey.Replace("\\r\\n", "") + "</Modulus><Exponent>AQAB</Exponent></RSAKeyValue>";
             var RSA = new RSACryptoServiceProvider();
             RSA.FromXmlString(xmlPublicKey);//加载公钥
             byte[] byteText = System.Text.Encoding.UTF8.GetBytes(strText);

@@ -1,5 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Security.Cryptography;
+using System.Text;
 using ElneRix.Bussiness;
 using ElneRix.Data;
 using ElneRix.DBProc;
@@ -10,7 +13,7 @@ using Xunit;
 namespace ElneRix.Tests
 {
     /// <summary>
-    /// 公共调用：拼接串、渠道名、时间戳、接口参数
+    /// 公共调用：拼接串、渠道名、时间戳、接口参数、RSA加密
     /// </summary>
     public class PublicCallTests
     {
@@ -53,6 +56,19 @@ namespace ElneRix.Tests
             Assert.Equal(1001, res.Id);
             Assert.Equal("https://crm-test.example:9302", res.Url);
             Assert.Equal("YOUR_APPKEY", res.Appkey);
+        }
+
+        [Fact]
+        public void RSAEncryptIsDecryptedByThePrivateKey()
+        {
+            using (RSA rsa = RSA.Create(2048))
+            {
+                string keyFile = Path.GetTempFileName();
+                File.WriteAllText(keyFile, Convert.ToBase64String(rsa.ExportParameters(false).Modulus));
+                string encrypted = PosBussiness.RSAEncrypt(keyFile, "卡号6001");
+                byte[] plain = rsa.Decrypt(Convert.FromBase64String(encrypted), RSAEncryptionPadding.Pkcs1);
+                Assert.Equal("卡号6001", Encoding.UTF8.GetString(plain));
+            }
         }
     }
 }
