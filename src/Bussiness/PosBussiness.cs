@@ -168,7 +168,12 @@ namespace ElneRix.Bussiness
                 }
 
                 //获取响应
-                string content = new StreamReader(request.GetResponse().GetResponseStream()).ReadToEnd().Trim();
+                string content;
+                using (WebResponse webResponse = request.GetResponse())
+                using (StreamReader reader = new StreamReader(webResponse.GetResponseStream()))
+                {
+                    content = reader.ReadToEnd().Trim();
+                }
                 response = content;
                 LogHelper.InfoInterface("接口接收 ", "[" + url + "]数据:" + response);
                 return true;
@@ -202,7 +207,12 @@ namespace ElneRix.Bussiness
                     }
 
                     //获取响应
-                    string content = new StreamReader(request.GetResponse().GetResponseStream()).ReadToEnd().Trim();
+                    string content;
+                    using (WebResponse webResponse = request.GetResponse())
+                    using (StreamReader reader = new StreamReader(webResponse.GetResponseStream()))
+                    {
+                        content = reader.ReadToEnd().Trim();
+                    }
                     response = content;
                     LogHelper.InfoInterface("接口异常再次接收 ", "数据:" + response);
                     return true;
