@@ -1,6 +1,4 @@
-// 宿主框架 CommonService 的替身：进程内缓存
-using System.Collections.Concurrent;
-
+// 宿主框架 CommonService 的替身：缓存。插件只取缓存、从不写入，故替身中总是无缓存
 namespace CommonService.Cache
 {
     /// <summary>
@@ -8,8 +6,6 @@ namespace CommonService.Cache
     /// </summary>
     public class CacheProc
     {
-        private static readonly ConcurrentDictionary<string, object> cache = new ConcurrentDictionary<string, object>();
-
         /// <summary>
         /// 取缓存（无缓存返回默认值）
         /// </summary>
@@ -17,8 +13,7 @@ namespace CommonService.Cache
         /// <param name="key">键</param>
         public static T GetCache<T>(string name, string key)
         {
-            object value;
-            return cache.TryGetValue(name + "|" + key, out value) && value is T ? (T)value : default(T);
+            return default(T);
         }
     }
 }
