@@ -45,9 +45,7 @@ namespace ElneRix.Bussiness
 
             string response = string.Empty;
             string dataUrl = interfaceParam.Url + "/ncard/v1/login?username=" + interfaceParam.Appsecret + "&password=" + interfaceParam.Appkey;
-            var traceId = Guid.NewGuid().ToString("N");
-            bool needDebug = interfaceParam.Val4 == "1"; //是否记录日志
-            
+
             if (PosBussiness.PostTrans_Json(dataUrl, "", ref response, ""))
             {
                 R_GetAccessToken GetToken = JsonHelper.FromJson<R_GetAccessToken>(response);
@@ -61,7 +59,6 @@ namespace ElneRix.Bussiness
                     _msg = GetToken.retCode.message;
                     return interfaceResult;
                 }
-                var accessToken = GetToken.token;
                 interfaceResult = new R_GetAccessToken();
                 interfaceResult.token = GetToken.token;
             }
