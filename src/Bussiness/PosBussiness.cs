@@ -259,7 +259,7 @@ namespace ElneRix.Bussiness
                 {
                     using (StreamReader sr = new StreamReader(resp.GetResponseStream(), Encoding.UTF8))
                     {
-                        ret = sr.ReadToEnd().ToString();
+                        ret = sr.ReadToEnd();
                     }
                 }
             }

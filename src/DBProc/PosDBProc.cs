@@ -25,7 +25,7 @@ namespace ElneRix.DBProc
             res = null;
             if (string.IsNullOrEmpty(id) || int.Parse(id) <= 0)
             {
-                id = 14.ToString();
+                id = "14";
             }
             int nFdbh = -1;
             if (!string.IsNullOrEmpty(fdbh))
